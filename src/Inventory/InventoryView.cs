@@ -1,0 +1,57 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace UI.Inventory 
+{
+    using Models;
+    
+    public class InventoryView : MonoBehaviour
+    {
+        [SerializeField] private RectTransform itemContainer;
+        [SerializeField] private InventoryItemView itemViewPrefab;
+        [SerializeField] private GridLayoutGroup grid;
+
+        private InventoryItemSlot[] views;
+
+        public void Setup(int inventorySize, Item[] items)
+        {
+            // Slots are found and hooked up only once, so repeated Setup calls don't stack drop
+            // handlers.
+            if (views == null)
+            {
+                views = itemContainer.GetComponentsInChildren<InventoryItemSlot>(true);
+                foreach(var slot in views)
+                {
+                    slot.Setup();
+                }
+            }
+            
+
+            for (int i = 0; i < views.Length; i++)
+            {
+                // Slots at or beyond inventorySize are left as they are.
+                if (i >= inventorySize)
+                    continue;
+
+                if (i >= items.Length)
+                {
+                    views[i].SetItemView(null);
+                    continue;
+                }
+
+                var instanceView = InstantiateItemView(items[i], views[i].transform);
+                views[i].SetItemView(instanceView);
+            }
+        }
+
+        private InventoryItemView InstantiateItemView(Item item, Transform parent)
+        {
+            var instance = Instantiate(itemViewPrefab, parent);
+            instance.Setup(item);
+            instance.RectTransform.sizeDelta = grid.cellSize;
+            // Centre anchors make sizeDelta the item's size, matching the grid cell.
+            instance.RectTransform.anchorMin = instance.RectTransform.anchorMax = Vector2.one / 2f;
+            return instance;
+        }
+    }
+}
