@@ -1,0 +1,9 @@
+namespace Models
+{
+    public enum MissionType
+    {
+        Explore,
+        Hunt,
+        Gather
+    }
+}

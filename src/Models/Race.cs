@@ -1,0 +1,10 @@
+namespace Models
+{
+    public enum Race
+    {
+        Human,
+        Elf,
+        Dwarf,
+        Orc
+    }
+}
