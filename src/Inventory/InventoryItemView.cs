@@ -100,7 +100,7 @@ namespace UI.Inventory
             previousSlot?.SetItemView(null);
 
             canvasGroup.blocksRaycasts = true;
-            CurrentSlot = slot;
+            slot.SetItemView(this);
             dropped = true;
             transform.SetParent(parent, false);
             transform.localPosition = Vector3.zero;

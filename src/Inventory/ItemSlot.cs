@@ -16,6 +16,8 @@ namespace UI.Inventory
         public void SetItemView(InventoryItemView view)
         {
             ItemView = view;
+            if (view != null)
+                view.CurrentSlot = this;
         }
 
         public void OnDrop(PointerEventData eventData)
