@@ -86,6 +86,8 @@ namespace UI.Loot
 
         private void OnItemDropped(InventoryItemView itemView)
         {
+            // Once collected, the item is the inventory's: moving it again is no loot.
+            itemView.Dropped -= OnItemDropped;
             LootCollected?.Invoke(itemView.Item);
             // DropOnSlot reparents the item before raising Dropped, so the dragged item no longer
             // counts here.

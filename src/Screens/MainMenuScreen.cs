@@ -60,6 +60,7 @@ namespace UI.Screens
             applications.ApplicationsApproved += OnApplicationsSelected;
 
             lootView.FinishedLoot += OnAllLootCollected;
+            lootView.LootCollected += player.Inventory.Add;
 
             // The inventory receives a copy of the list as it is at this point.
             inventory.Setup(itemAsset.InventorySize, player.Inventory.ToArray());
