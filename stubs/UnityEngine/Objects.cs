@@ -72,7 +72,7 @@ namespace UnityEngine
         }
 
         public static T FindObjectOfType<T>() where T : Object =>
-            GameObject.roots.Where(r => r.activeSelf).SelectMany(r => r.transform.GetComponentsInChildren<T>(false)).FirstOrDefault();
+            GameObject.roots.ToArray().SelectMany(r => r.transform.GetComponentsInChildren<T>(false)).FirstOrDefault();
     }
 
     public class Component : Object
@@ -185,11 +185,7 @@ namespace UnityEngine
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
 
-        public Transform parent
-        {
-            get => parentTransform;
-            set => SetParent(value);
-        }
+        public Transform parent => parentTransform;
 
         public Vector3 position
         {
