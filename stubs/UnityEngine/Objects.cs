@@ -52,15 +52,11 @@ namespace UnityEngine
 
         public static void Destroy(Object target)
         {
+            // The game destroys whole objects only.
             if (target is GameObject gameObject)
             {
                 MarkDestroyed(gameObject);
                 gameObject.transform.SetParent(null, false);
-            }
-            else if (target is Component component)
-            {
-                component.gameObject.components.Remove(component);
-                component.destroyed = true;
             }
         }
 
