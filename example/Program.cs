@@ -36,7 +36,7 @@ for (string line; (line = Console.ReadLine()) != null;)
     var paths = command is "click" or "drag" ? words.Skip(1).Select(path => Scene.Find(canvas, path)).ToArray() : new Transform[0];
     if (paths.Contains(null))
         Console.WriteLine("no such object: " + words[Array.IndexOf(paths, null) + 1]);
-    else if (command == "screen" && paths.Length == 0)
+    else if (command == "screen" && words.Length == 1)
         Print(canvas, 0);
     else if (command == "click" && paths.Length == 1)
         Engine.Click(paths[0].gameObject);
