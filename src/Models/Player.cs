@@ -38,7 +38,7 @@ namespace Models
         public string[] GetLevelWords(Race race)
         {
             var level = GetLevel(race);
-            return KnownWords(race, level).Skip(Math.Max(0, level - 1) * wordAsset.WordsPerLevel).ToArray();
+            return KnownWords(race, level).Skip((level - 1) * wordAsset.WordsPerLevel).ToArray();
         }
 
         /// <summary>

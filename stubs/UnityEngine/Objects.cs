@@ -67,8 +67,11 @@ namespace UnityEngine
             gameObject.transform.children.ForEach(c => MarkDestroyed(c.gameObject));
         }
 
-        public static T FindObjectOfType<T>() where T : Object =>
-            GameObject.roots.ToArray().SelectMany(r => r.transform.GetComponentsInChildren<T>(false)).FirstOrDefault();
+        public static T FindObjectOfType<T>() where T : Object => FindActive<T>().FirstOrDefault();
+
+        // Components of active objects only, root by root.
+        internal static IEnumerable<T> FindActive<T>() =>
+            GameObject.roots.ToArray().SelectMany(r => r.transform.GetComponentsInChildren<T>(false));
     }
 
     public class Component : Object

@@ -51,7 +51,7 @@ namespace UnityEngine
         public static void Frame(float deltaTime)
         {
             Time.deltaTime = deltaTime;
-            var behaviours = GameObject.roots.ToArray().SelectMany(r => r.transform.GetComponentsInChildren<MonoBehaviour>(false)).ToArray();
+            var behaviours = Object.FindActive<MonoBehaviour>().ToArray();
             foreach (var behaviour in behaviours.Where(b => !b.started && Live(b)))
             {
                 behaviour.started = true;
