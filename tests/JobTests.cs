@@ -118,6 +118,18 @@ public class JobTests : IDisposable
     }
 
     [Fact]
+    public void AnAdventureWithNoLootLeavesTheLootPhase()
+    {
+        var lootAsset = (LootAsset)typeof(MainMenuScreen).GetField("lootAsset", BindingFlags.Instance | BindingFlags.NonPublic)
+            .GetValue(At("MainMenu").GetComponent<MainMenuScreen>());
+        (lootAsset.BaseLoot, lootAsset.LootPerProgress) = (0, 0f);
+        GiveFirstItemToFirstApplicant();
+        Wait(10f);
+        Assert.Null(At("MainMenu/Loot"));
+        Assert.Equal("Mara", TextAt("MainMenu/Applications/Applicants/Applicant1/Name"));
+    }
+
+    [Fact]
     public void InventoryItemsMoveOnlyToFreeSlots()
     {
         Engine.Drag(At(Slots + "Slot1/Item(Clone)"), At(Slots + "Slot7"));
@@ -129,6 +141,11 @@ public class JobTests : IDisposable
         Engine.Drag(At(Slots + "Slot7/Item(Clone)"), At(Slots + "Slot1"));
         Assert.Equal("Sword", ItemIn(Slots + "Slot1"));
         Assert.Null(At(Slots + "Slot7/Item(Clone)"));
+
+        // A second Setup replaces the views that the first one made.
+        At("MainMenu/Inventory").GetComponent<UI.Inventory.InventoryView>().Setup(12, new[] { new Item { FullName = "Rope" } });
+        Assert.Equal("Rope", ItemIn(Slots + "Slot1"));
+        Assert.Null(At(Slots + "Slot2/Item(Clone)"));
     }
 
     private class BackCounter : UI.Screen
@@ -198,6 +215,10 @@ public class JobTests : IDisposable
         Engine.Drag(draggable.gameObject, refusing.gameObject);
         Assert.Equal(home, draggable.transform.parent);
         Engine.Drag(draggable.gameObject, keeping.gameObject);
+        Assert.Equal(keeping.transform, draggable.transform.parent);
+        Assert.True(draggable.GetComponent<CanvasGroup>().blocksRaycasts);
+        // A later drag that ends on no slot goes back to the slot it was kept on.
+        Engine.Drag(draggable.gameObject, refusing.gameObject);
         Assert.Equal(keeping.transform, draggable.transform.parent);
     }
 }

@@ -26,6 +26,7 @@ namespace UI.Common
 
         public void OnBeginDrag(PointerEventData eventData)
         {
+            dropped = false;
             parentToReturn = transform.parent;
             transform.SetParent(DraggingParent);
             // Raycasts are turned off so the pointer reaches the slot underneath while this item
@@ -62,6 +63,7 @@ namespace UI.Common
         public void DropOnSlot(Transform parent)
         {
             dropped = true;
+            canvasGroup.blocksRaycasts = true;
             transform.SetParent(parent, false);
             transform.localPosition = Vector3.zero;
             transform.localScale = Vector3.one;

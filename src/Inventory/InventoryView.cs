@@ -33,6 +33,10 @@ namespace UI.Inventory
                 if (i >= inventorySize)
                     continue;
 
+                // A refresh replaces the item views of an earlier Setup.
+                foreach (var oldView in views[i].GetComponentsInChildren<InventoryItemView>(true))
+                    Destroy(oldView.gameObject);
+
                 if (i >= items.Length)
                 {
                     views[i].SetItemView(null);

@@ -55,6 +55,12 @@ namespace UI.Loot
             resume.SetItem(adventure.Item);
             resume.Show();
             ShowLoot(adventure.Loot);
+            // With no loot to collect, no drop comes: the next adventure follows at once.
+            if (adventure.Loot.Length == 0)
+            {
+                resume.Hide();
+                ShowAdventure(index + 1);
+            }
         }
       
         private void ShowLoot(Item[] items)

@@ -95,7 +95,7 @@ namespace UI.Resumes {
         private void OnItemDropped(InventoryItemView itemView) {
             curItemView = itemView;
             itemLabel.enabled = false;
-            itemName.enabled = false;
+            itemName.enabled = true;
             itemName.text = itemView.Item.FullName;
             itemView.DropOnSlot(itemContainer.transform, itemContainer);
             // Raised only after the item view has moved into the container, so listeners see it

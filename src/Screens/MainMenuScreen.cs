@@ -96,8 +96,8 @@ namespace UI.Screens
                 return;
             }
 
-            lootView.Setup(finishedAdventures, player);
             lootView.gameObject.SetActive(true);
+            lootView.Setup(finishedAdventures, player);
         }
 
         private void ShowApplications()
