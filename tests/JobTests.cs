@@ -33,6 +33,8 @@ public class JobTests : IDisposable
     private string TextAt(string path) => At(path).GetComponent<Text>().text;
     private string ItemIn(string slot) => TextAt(slot + "/Item(Clone)/Name");
     private TimeController Time => UnityEngine.Object.FindObjectOfType<TimeController>();
+    private T MenuField<T>(string name) => (T)typeof(MainMenuScreen).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic)
+        .GetValue(At("MainMenu").GetComponent<MainMenuScreen>());
 
     private void Wait(float seconds)
     {
@@ -101,8 +103,7 @@ public class JobTests : IDisposable
         Assert.Equal("Sword", ItemIn(report + "/ItemContainer"));
         Assert.Equal(("song Shield", "moon Bow"), (ItemIn("MainMenu/Loot/LootSlots/LootSlot1"), ItemIn("MainMenu/Loot/LootSlots/LootSlot2")));
 
-        var inventory = ((Player)typeof(MainMenuScreen).GetField("player", BindingFlags.Instance | BindingFlags.NonPublic)
-            .GetValue(At("MainMenu").GetComponent<MainMenuScreen>())).Inventory;
+        var inventory = MenuField<Player>("player").Inventory;
         Engine.Drag(At("MainMenu/Loot/LootSlots/LootSlot1/Item(Clone)"), At(Slots + "Slot7"));
         Assert.NotNull(At("MainMenu/Loot"));
         Engine.Drag(At("MainMenu/Loot/LootSlots/LootSlot2/Item(Clone)"), At(Slots + "Slot8"));
@@ -120,8 +121,7 @@ public class JobTests : IDisposable
     [Fact]
     public void AnAdventureWithNoLootLeavesTheLootPhase()
     {
-        var lootAsset = (LootAsset)typeof(MainMenuScreen).GetField("lootAsset", BindingFlags.Instance | BindingFlags.NonPublic)
-            .GetValue(At("MainMenu").GetComponent<MainMenuScreen>());
+        var lootAsset = MenuField<LootAsset>("lootAsset");
         (lootAsset.BaseLoot, lootAsset.LootPerProgress) = (0, 0f);
         GiveFirstItemToFirstApplicant();
         Wait(10f);
