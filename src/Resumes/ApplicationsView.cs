@@ -86,7 +86,7 @@ namespace UI.Resumes
         private void ApplicationClicked(ResumeSimpleView resume)
         {
             resumeView.Setup(resume.Character, player, false);
-            inputBlocker.gameObject.SetActive(true);
+            inputBlocker.SetActive(true);
             resumeView.Show();
         }
 
@@ -96,7 +96,7 @@ namespace UI.Resumes
             // or the final approval.
             ItemGiven?.Invoke(character, item);
             resumeView.Hide();
-            inputBlocker.gameObject.SetActive(false);
+            inputBlocker.SetActive(false);
             // After the last draft, ApplicationsApproved is raised instead.
             if (currentDraft < totalDrafts - 1)
             {
@@ -109,7 +109,7 @@ namespace UI.Resumes
 
         public void CloseResume()
         {
-            inputBlocker.gameObject.SetActive(false);
+            inputBlocker.SetActive(false);
             resumeView.Hide();
         }
     }

@@ -137,7 +137,6 @@ namespace UnityEngine
         internal List<Component> components = new List<Component>();
         public bool activeSelf { get; private set; } = true;
         public Transform transform { get; private set; }
-        public GameObject gameObject => this;
 
         public GameObject(string name)
         {
