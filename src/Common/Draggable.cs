@@ -40,10 +40,10 @@ namespace UI.Common
                 canvas.transform as RectTransform,
                 eventData.position,
                 canvas.worldCamera,
-                out Vector2 globalMousePos);
+                out Vector2 localPointerPosition);
             // Converting through the canvas plane keeps the item under the pointer for
             // screen-space, camera and world canvases alike.
-            rectTransform.position = canvas.transform.TransformPoint(globalMousePos);
+            rectTransform.position = canvas.transform.TransformPoint(localPointerPosition);
         }
 
         public void OnEndDrag(PointerEventData eventData)

@@ -11,40 +11,40 @@ namespace UI.Inventory
         [SerializeField] private InventoryItemView itemViewPrefab;
         [SerializeField] private GridLayoutGroup grid;
 
-        private InventoryItemSlot[] views;
+        private InventoryItemSlot[] slots;
 
         public void Setup(int inventorySize, Item[] items)
         {
             // Slots are found and hooked up only once, so repeated Setup calls don't stack drop
             // handlers.
-            if (views == null)
+            if (slots == null)
             {
-                views = itemContainer.GetComponentsInChildren<InventoryItemSlot>(true);
-                foreach(var slot in views)
+                slots = itemContainer.GetComponentsInChildren<InventoryItemSlot>(true);
+                foreach(var slot in slots)
                 {
                     slot.Setup();
                 }
             }
             
 
-            for (int i = 0; i < views.Length; i++)
+            for (int i = 0; i < slots.Length; i++)
             {
                 // Slots at or beyond inventorySize are left as they are.
                 if (i >= inventorySize)
                     continue;
 
                 // A refresh replaces the item views of an earlier Setup.
-                foreach (var oldView in views[i].GetComponentsInChildren<InventoryItemView>(true))
+                foreach (var oldView in slots[i].GetComponentsInChildren<InventoryItemView>(true))
                     Destroy(oldView.gameObject);
 
                 if (i >= items.Length)
                 {
-                    views[i].SetItemView(null);
+                    slots[i].SetItemView(null);
                     continue;
                 }
 
-                var instanceView = InstantiateItemView(items[i], views[i].transform);
-                views[i].SetItemView(instanceView);
+                var instanceView = InstantiateItemView(items[i], slots[i].transform);
+                slots[i].SetItemView(instanceView);
             }
         }
 
