@@ -42,23 +42,17 @@ namespace UI.Resumes {
             characterName.text = character.Name;
             missionType.text = character.MissionType.ToString();
 
-            var prof = character.GetFormattedProficiencies(player);
-            var cul = character.GetFormattedCultures(player);
-            var dun = character.GetFormattedDungeons(player);
-
-            proficiencies.text = prof;
-            culture.text = cul;
-            dungeons.text = dun;
+            proficiencies.text = character.GetFormattedProficiencies(player);
+            culture.text = character.GetFormattedCultures(player);
+            dungeons.text = character.GetFormattedDungeons(player);
 
             // Shows the label in place of an item until one is placed.
             itemLabel.enabled = true;
             itemName.enabled = false;
 
             if (changedLevel) {
-                var list = player.GetLevelWords(character.Race);
-                var unlockString = "Learned new words from " + character.Race.ToString() + ": "
-                                                    + string.Join(", ", list) + ".";
-                unlockText.text = unlockString;
+                unlockText.text = "Learned new words from " + character.Race + ": "
+                                  + string.Join(", ", player.GetLevelWords(character.Race)) + ".";
             }
             else unlockText.text = "";
         }
