@@ -20,15 +20,14 @@ namespace UI
 
         public void Animate(bool skip = false)
         {
-            var length = animations.Length;
-            for (int setIndex = 0; setIndex < length; setIndex++)
+            for (int index = 0; index < animations.Length; index++)
             {
-                if (animations[setIndex].SkipEntrance || animations[setIndex].PlayOnEnable || !animations[setIndex].gameObject.activeInHierarchy)
+                if (animations[index].SkipEntrance || animations[index].PlayOnEnable || !animations[index].gameObject.activeInHierarchy)
                     continue;
 
                 // The delay follows the index among all found animations, skipped ones included.
                 // Index 3 starts at 0.3 s.
-                animations[setIndex].Animate(setIndex * 0.1f, skip);
+                animations[index].Animate(index * 0.1f, skip);
             }
         }
 
@@ -36,11 +35,10 @@ namespace UI
         {
             var max = 0f;
 
-            var length = animations.Length;
-            for (int setIndex = 0; setIndex < length; setIndex++)
+            for (int index = 0; index < animations.Length; index++)
             {
-                if (animations[setIndex].gameObject.activeInHierarchy)
-                    max = Mathf.Max(animations[setIndex].AnimateOut(), max);
+                if (animations[index].gameObject.activeInHierarchy)
+                    max = Mathf.Max(animations[index].AnimateOut(), max);
             }
 
             // Waits for the longest out-animation before the callback. With none active the wait
