@@ -5,7 +5,6 @@ using UnityEngine.EventSystems;
 
 namespace UI.Resumes 
 {
-    using Inventory;
     using Models;
 
     /// <summary>
@@ -29,7 +28,7 @@ namespace UI.Resumes
             if (character == null)
             {
                 gameObject.SetActive(false);
-                clickCallback = null;
+                clicked = null;
                 return;
             }
 
