@@ -12,15 +12,15 @@ using UI.Common;
 using UI.Screens;
 
 /// <summary>
-/// Each job of the game, through the scene that the example builds.
+/// What the player does in the game, through the scene that the example builds.
 /// </summary>
-public class JobTests : IDisposable
+public class SceneTests : IDisposable
 {
     private const string Slots = "MainMenu/Inventory/Slots/";
     private const string Resume = "MainMenu/Applications/Resume";
     private readonly Transform canvas;
 
-    public JobTests()
+    public SceneTests()
     {
         Engine.Clear();
         canvas = Scene.BuildMainMenu().transform;
